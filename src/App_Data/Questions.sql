@@ -1,3 +1,4 @@
+-- The columns stand in the order of the query grid's cells (SELECT *).
 CREATE TABLE Question (
     Id INTEGER PRIMARY KEY AUTOINCREMENT,
     Description TEXT,
