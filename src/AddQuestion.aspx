@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Questions.QuestionsAdd" %>
 <html>
+<head><meta charset="utf-8" /></head>
 <body>
 <form id="form1" runat="server">
 <asp:Panel ID="Panel1" runat="server">

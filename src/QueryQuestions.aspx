@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="Questions.QueryQustions" %>
 <html>
+<head><meta charset="utf-8" /></head>
 <body>
 <form id="form1" runat="server">
 <asp:Label ID="Label1" runat="server" Text="问题描述" /> <asp:TextBox ID="TextBox1" runat="server" />
