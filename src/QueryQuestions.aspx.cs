@@ -41,7 +41,7 @@ namespace Questions
 
         protected void Button2_Click(object sender, EventArgs e)
         {
-            ExportResultsToExcel1();
+            ExportResultsToExcel();
         }
 
         public override void VerifyRenderingInServerForm(Control control)
@@ -96,7 +96,7 @@ namespace Questions
             GridView1.DataBind();
         }
 
-        private void ExportResultsToExcel1()
+        private void ExportResultsToExcel()
         {
             Response.Clear();
             Response.AddHeader("content-disposition", "attachment;filename=Results"+ DateTime.Now.ToString("yyyyMMddhhmmss") + ".xls");
