@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Questions.Tests
 {
-    // Each job of the two pages, through the site that `make test` starts, posting the forms back as a browser does.
-    public class JobTests
+    // What the two pages do, through the site that `make test` starts, posting the forms back as a browser does.
+    public class PageTests
     {
         static readonly HttpClient Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:8080/") };
         static readonly string Run = DateTime.Now.Ticks.ToString();
